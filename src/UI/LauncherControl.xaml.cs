@@ -13,8 +13,7 @@ namespace ObroTec.UI {
         }
 
         private void btNewNote_Click(object sender, RoutedEventArgs e) {
-            // This button opens the app's main screen rather than starting a note.
-            HandleNewNoteClick(LaunchMode.OpenMainScreen);
+            HandleNewNoteClick(LaunchMode.NewTextNote);
         }
 
         private void btNewInkNote_Click(object sender, RoutedEventArgs e) {
