@@ -50,8 +50,16 @@ namespace ObroTec.Code
                 // like a missing program.
                 if (ExceptionHelper.IsFileNotFoundException(ex))
                 {
-                    OpenProgrammSite();
-                    return true;
+                    try
+                    {
+                        OpenProgrammSite();
+                        return true;
+                    }
+                    catch (Exception siteEx)
+                    {
+                        ExceptionHelper.Handle(siteEx);
+                        return false;
+                    }
                 }
 
                 ExceptionHelper.Handle(ex);
@@ -76,7 +84,10 @@ namespace ObroTec.Code
                 appKey = Registry.LocalMachine.OpenSubKey(ProgrammRegistryKeyWow64);
             }
 
-            return appKey != null;
+            using (appKey)
+            {
+                return appKey != null;
+            }
         }
 
         private static void OpenProgrammSite()
