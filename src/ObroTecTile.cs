@@ -62,8 +62,7 @@ namespace ObroTec
         {
             get 
             {
-                var content = new TileContentControl();
-                return content;
+                return new TileContentControl();
             }
         }
 
